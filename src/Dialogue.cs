@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Dialogue : MonoBehaviour
+{
+    public string speakName;
+    public bool[] items = new bool[6];
+
+    public string[] sentences;
+
+    public Sprite character;
+
+    void Start()
+    {
+        items = new bool[6];
+    }
+
+    void Update()
+    {
+        UpdateSpeakName();
+    }
+
+    /// <summary>
+    /// The "playername" placeholder is swapped for IntroCutscene's buttcheek value; a root object
+    /// named IntroCutscene must exist.
+    /// </summary>
+    private void UpdateSpeakName()
+    {
+        if (speakName == "playername")
+        {
+            speakName = transform.Find("/IntroCutscene").GetComponent<IntroCutscene>().buttcheek;
+        }
+    }
+}
