@@ -165,7 +165,7 @@ namespace UnityEngine
             }
             foreach (string method in new[] { "FixedUpdate", "Update" })
             {
-                foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy))
+                foreach (MonoBehaviour behaviour in behaviours.Where(b => b.started && b.gameObject.activeInHierarchy))
                 {
                     Call(behaviour, method);
                 }
