@@ -34,7 +34,7 @@ public class NameController : MonoBehaviour
 
         if(data != null)
         {
-            PlayerName = data.name;
+            PlayerName = data.Buttcheek;
         }
     }
 

@@ -1,13 +1,14 @@
 using UnityEngine;
 
-public class PlayerData : MonoBehaviour
+[System.Serializable]
+public class PlayerData
 {
    public string Buttcheek;
    public int storyStage;
 
    public PlayerData(NameController player)
    {
-    Buttcheek = player.name;
+    Buttcheek = NameController.PlayerName;
     storyStage = player.playerStage;
    }
 }

@@ -208,6 +208,7 @@ public class PlayerName : MonoBehaviour
 
     public void SetName(){
         IC.buttcheek = nameOfPlayer;
+        NameController.PlayerName = nameOfPlayer;
         NameScene.SetActive(false);
         storyScreen.SetActive(true);
     }
