@@ -31,8 +31,8 @@ public static class Host
     {
         EngineLoop.Clear();
         Application.hasQuit = false;
-        SceneManager.scenes["BossFight1"] = () => BuildBossFight(100);
-        SceneManager.scenes["BossFight2"] = () => BuildBossFight(150);
+        SceneManager.scenes["BossFight1"] = () => BuildBossFight("BossFight1", 100);
+        SceneManager.scenes["BossFight2"] = () => BuildBossFight("BossFight2", 150);
         BuildMain();
         EngineLoop.Step(Frame);
         Print();
@@ -163,12 +163,12 @@ public static class Host
         Add<QuitGameOnKeypress>("Quit");
     }
 
-    private static void BuildBossFight(int enemyHealth)
+    private static void BuildBossFight(string scene, int enemyHealth)
     {
         screens.Clear();
         Add<Camera>("Main Camera");
         BossBattle battle = Add<BossBattle>("BossBattle");
-        battle.UI = Screen("BossScreen", null, true);
+        battle.UI = Screen(scene, null, true);
         battle.Attack1 = Screen("Attack1", null, false);
         Spot("GesturePoint", "GesturePoint", battle.Attack1);
         battle.PlayerHealthNum = Add<TextMeshProUGUI>("PlayerHealth");

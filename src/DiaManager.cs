@@ -44,8 +44,7 @@ public class DiaManager : MonoBehaviour
     {
         diaScript = dia;
 
-        // The else-if chain grants at most one item per call, the lowest index set; items[5]
-        // grants nothing.
+        // The else-if chain grants at most one item per call, the lowest index set.
         if (dia.items[0] == true)
         {
             // An absolute path finds a root object named GameLayer, which must carry an
@@ -72,6 +71,11 @@ public class DiaManager : MonoBehaviour
         {
             transform.Find("/GameLayer").GetComponent<ItemManager>().hasPicture = true;
             Debug.Log("Got the Ripped Picture!");
+        }
+        else if (dia.items[5] == true)
+        {
+            transform.Find("/GameLayer").GetComponent<ItemManager>().hasFriendsReport = true;
+            Debug.Log("Got the Friend's Report!");
         }
 
         startedDia = true;

@@ -12,7 +12,6 @@ public class Dialogue : MonoBehaviour
 
     void Start()
     {
-        items = new bool[6];
     }
 
     void Update()

@@ -519,10 +519,10 @@ public class IntroCutscene : MonoBehaviour
             }else if(curBackground == 3){
                 Debug.Log("Traveling");
 
-                if(transform.Find("/GameLayer").GetComponent<ItemManager>().Ending1Items){
-                    LoadBossFight(1);  
-                }else if(transform.Find("/GameLayer").GetComponent<ItemManager>().Ending2Items){
+                if(transform.Find("/GameLayer").GetComponent<ItemManager>().Ending2Items){
                     LoadBossFight(2); 
+                }else if(transform.Find("/GameLayer").GetComponent<ItemManager>().Ending1Items){
+                    LoadBossFight(1);  
                 }else{
 
                     manager.startedDia = true;
