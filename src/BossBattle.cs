@@ -79,7 +79,7 @@ public class BossBattle : MonoBehaviour
 
     public void Heal()
     {
-
+        playerHealth += HealingHealth;
     }
 
     public void Attack()
@@ -90,7 +90,11 @@ public class BossBattle : MonoBehaviour
 
     public void ChemicalBomb()
     {
-
+        if (bombs > 0)
+        {
+            bombs--;
+            enemyHealth -= EnemyDamage;
+        }
     }
 
     /// <summary>
