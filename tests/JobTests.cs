@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>One test a job, through the example's scenes and commands.</summary>
 public class JobTests
 {
-    public static void Play(params string[] commands)
+    internal static void Play(params string[] commands)
     {
         foreach (string command in commands)
         {
@@ -15,13 +15,13 @@ public class JobTests
         }
     }
 
-    public static bool Shown(string screen)
+    internal static bool Shown(string screen)
     {
         return Host.screens.Any(s => s.name == screen && s.activeInHierarchy);
     }
 
     /// <summary>Names the player AB and clicks through the intro's 22 stages into view 1.</summary>
-    public static void EnterSchool()
+    internal static void EnterSchool()
     {
         Host.Start();
         Play("button KeyPress A", "button KeyPress B", "button SetName");
