@@ -81,7 +81,7 @@ public static class Host
     }
 
     /// <summary>The point of the active collider with that name, else an empty spot.</summary>
-    private static Vector3 At(string name)
+    public static Vector3 At(string name)
     {
         Collider2D target = EngineLoop.components.OfType<Collider2D>()
             .FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);

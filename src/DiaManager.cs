@@ -33,7 +33,7 @@ public class DiaManager : MonoBehaviour
     {
         if (startedDia)
         {
-            if (Input.GetMouseButtonDown(0) || Input.touchCount > 0)
+            if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
             {
                 DisplayNextSentence();
             }

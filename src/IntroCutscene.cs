@@ -349,7 +349,7 @@ public class IntroCutscene : MonoBehaviour
             StartIntro();
         }
 
-        if(Input.touchCount > 0 || Input.GetMouseButtonDown(0)){
+        if((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0)){
 
             if(inDia && !IntroDone && startedIntro){
                     storyStage++;
@@ -404,7 +404,7 @@ public class IntroCutscene : MonoBehaviour
 
     public void InteractorStage(){
          
-        if(Input.GetMouseButtonDown(0) || Input.touchCount > 0){
+        if(Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)){
 
             RaycastHit2D hit;
 

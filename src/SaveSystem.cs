@@ -11,7 +11,7 @@ public class SaveSystem : MonoBehaviour
    {
     BinaryFormatter formatter = new BinaryFormatter();
     string path = Application.persistentDataPath + "/player.plr";
-    FileStream stream = new FileStream(path, FileMode.Create);
+    using FileStream stream = new FileStream(path, FileMode.Create);
 
     PlayerData data = new PlayerData(player);
 
@@ -28,7 +28,7 @@ public class SaveSystem : MonoBehaviour
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new PlayerDataBinder();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
 
             PlayerData data = formatter.Deserialize(stream) as PlayerData;
             stream.Close(); 

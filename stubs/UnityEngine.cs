@@ -218,9 +218,12 @@ namespace UnityEngine
 
     public enum KeyCode { None, Escape, Space }
 
+    public enum TouchPhase { Began, Stationary }
+
     public struct Touch
     {
         public Vector2 position;
+        public TouchPhase phase;
     }
 
     /// <summary>What the host sets for one frame.</summary>

@@ -32,6 +32,17 @@ public class JobTests
         Play("wait 0.1");
     }
 
+    /// <summary>Touches the active collider of that name, or an empty spot, and keeps the finger there.</summary>
+    internal static void TouchAndHold(string name, int frames)
+    {
+        Vector2 position = Host.At(name);
+        for (int i = 0; i < frames; i++)
+        {
+            Input.touches.Add(new Touch { position = position, phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary });
+            EngineLoop.Step(Host.Frame);
+        }
+    }
+
     [Fact]
     public void NameEntryAddsAndTakesOffLettersAndSetNameHandsItOn()
     {
@@ -70,7 +81,9 @@ public class JobTests
         Play("click", "click", "wait 1");
         Assert.Equal(" a...", intro.storyText.text);
 
-        for (int stage = 28; stage <= 39; stage++)
+        TouchAndHold(null, 10);
+        Assert.Equal(28, intro.storyStage);
+        for (int stage = 29; stage <= 39; stage++)
         {
             Play("click");
         }
@@ -94,6 +107,11 @@ public class JobTests
 
         Play("click Backward", "wait 1.5");
         Assert.True(Shown("View1"));
+
+        TouchAndHold("Forward", 10);
+        Play("wait 1.5");
+        Assert.True(Shown("View2"));
+        Assert.False(Shown("View3"));
     }
 
     [Fact]
@@ -105,7 +123,7 @@ public class JobTests
         Assert.Equal("AB", manager.nameText.text);
         Assert.Equal("My friend's journal is still on the desk.", manager.diaText.text);
 
-        Play("tap");
+        TouchAndHold(null, 10);
         Assert.True(Shown("Letter1"));
         Assert.False(Shown("DiaBox"));
 

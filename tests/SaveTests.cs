@@ -51,5 +51,6 @@ public class SaveTests : IDisposable
         JobTests.Play("button LoadPlayer");
         Assert.Contains("Unexpected type in save file: System.Version", errors.ToString());
         Assert.Equal("KEPT", NameController.PlayerName);
+        File.Open(Path.Combine(folder, "player.plr"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
     }
 }
