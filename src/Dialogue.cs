@@ -20,14 +20,14 @@ public class Dialogue : MonoBehaviour
     }
 
     /// <summary>
-    /// The "playername" placeholder is swapped for IntroCutscene's buttcheek value; a root object
+    /// The "playername" placeholder is swapped for IntroCutscene's playerName value; a root object
     /// named IntroCutscene must exist.
     /// </summary>
     private void UpdateSpeakName()
     {
         if (speakName == "playername")
         {
-            speakName = transform.Find("/IntroCutscene").GetComponent<IntroCutscene>().buttcheek;
+            speakName = transform.Find("/IntroCutscene").GetComponent<IntroCutscene>().playerName;
         }
     }
 }

@@ -33,7 +33,7 @@ public class IntroCutscene : MonoBehaviour
 
     public string dialogue;
     public string speakName;
-    public string buttcheek;
+    public string playerName;
     public string Stupid;
     public string Nervous;
 
@@ -115,7 +115,7 @@ public class IntroCutscene : MonoBehaviour
                 bg.GetComponent<Image>().sprite = backgrounds[0];
                 chr.GetComponent<Image>().color = Color.white;
                 chr.GetComponent<Image>().sprite = characters[1];
-                speakName = buttcheek;
+                speakName = playerName;
                 storyText.text = " ";
                 dialogue = " Maybe we should form a study group. Strength in numbers, right?";
                 diaName.text = speakName;
@@ -166,7 +166,7 @@ public class IntroCutscene : MonoBehaviour
 
                 chr.GetComponent<Image>().color = Color.white;
                 chr.GetComponent<Image>().sprite = characters[1];
-                diaName.text = buttcheek;
+                diaName.text = playerName;
                 storyText.text = " ";
                 dialogue = " Just trying to survive high school, one math test at a time.";
                 StartCoroutine(ShowDia());
@@ -227,7 +227,7 @@ public class IntroCutscene : MonoBehaviour
                 chr.GetComponent<Image>().color = Color.white;
                 diaName.text = Nervous;
                 storyText.text = " ";
-                dialogue = buttcheek.ToLower() + "...";
+                dialogue = playerName.ToLower() + "...";
 
                 StartCoroutine(ShowDia());
                 
@@ -238,7 +238,7 @@ public class IntroCutscene : MonoBehaviour
             case 28:
                 diaName.text = Nervous;
                 storyText.text = " ";
-                dialogue = buttcheek + ".";
+                dialogue = playerName + ".";
                 StartCoroutine(ShowDia());
 
 
@@ -247,14 +247,14 @@ public class IntroCutscene : MonoBehaviour
             case 29:
                 diaName.text = Nervous;
                 storyText.text = " ";
-                dialogue = buttcheek + "!";
+                dialogue = playerName + "!";
                 StartCoroutine(ShowDia());
 
             break;
 
             case 30:
                 chr.GetComponent<Image>().sprite = characters[1];
-                diaName.text = buttcheek;
+                diaName.text = playerName;
                 storyText.text = " ";
                 dialogue = "...";
                 StartCoroutine(ShowDia());
@@ -265,7 +265,7 @@ public class IntroCutscene : MonoBehaviour
                 chr.GetComponent<Image>().sprite = characters[2];
                 diaName.text = Nervous;
                 storyText.text = " ";
-                dialogue = buttcheek + " Why haven't you talked once since we met up, you seemed so excited to see us, and now you're blowing us off.";
+                dialogue = playerName + " Why haven't you talked once since we met up, you seemed so excited to see us, and now you're blowing us off.";
                 StartCoroutine(ShowDia());
 
             break;
@@ -274,7 +274,7 @@ public class IntroCutscene : MonoBehaviour
                 chr.GetComponent<Image>().sprite = characters[3];
                 diaName.text = Stupid;
                 storyText.text = " ";
-                dialogue = buttcheek + " Hasn't spoken since we were last here.";
+                dialogue = playerName + " Hasn't spoken since we were last here.";
                 StartCoroutine(ShowDia());
 
             break;
@@ -298,7 +298,7 @@ public class IntroCutscene : MonoBehaviour
 
             case 35:
                 chr.GetComponent<Image>().sprite = characters[1];
-                diaName.text = buttcheek;
+                diaName.text = playerName;
                 storyText.text = " ";
                 dialogue = "* waves them off *";
                 StartCoroutine(ShowDia());

@@ -207,7 +207,7 @@ public class PlayerName : MonoBehaviour
     }
 
     public void SetName(){
-        IC.buttcheek = nameOfPlayer;
+        IC.playerName = nameOfPlayer;
         NameController.PlayerName = nameOfPlayer;
         NameScene.SetActive(false);
         storyScreen.SetActive(true);

@@ -53,7 +53,7 @@ public class JobTests
         Assert.Equal("SAM", player.playername.text);
 
         Play("button SetName");
-        Assert.Equal("SAM", player.IC.buttcheek);
+        Assert.Equal("SAM", player.IC.playerName);
         Assert.False(Shown("NameScreen"));
         Assert.True(Shown("StoryScreen"));
     }
