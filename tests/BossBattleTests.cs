@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6, in the example's BossFight1: player 100, enemy 100, 2 bombs of 25, healing 20.</summary>
+/// <summary>In the example's BossFight1: player 100, enemy 100, 2 bombs of 25, healing 20.</summary>
 public class BossBattleTests
 {
     private BossBattle battle;

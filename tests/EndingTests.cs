@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5: items granted by dialogues, and the ending that Backward in view 3 leads to.</summary>
+/// <summary>Items granted by dialogues, and the ending that Backward in view 3 leads to.</summary>
 public class EndingTests
 {
     private static void Talk(string spot)

@@ -4,7 +4,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8, with the save folder pointed at a temporary one.</summary>
+/// <summary>Save and load, with the save folder pointed at a temporary one.</summary>
 public class SaveTests : IDisposable
 {
     private string folder = Directory.CreateTempSubdirectory().FullName;
